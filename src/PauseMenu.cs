@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Empty menu; it exists so the menu controller can call Init on every menu.
+/// </summary>
+public class PauseMenu : MonoBehaviour, IMenu {
+    public void Init() {
+    }
+}

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Linq;
-using DragonLand;
 using UnityEngine;
 using UnityEngine.UI;
 

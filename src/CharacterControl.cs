@@ -184,6 +184,9 @@ public class CharacterControl : MonoBehaviour {
 		}
 		
 		if(animator) {
+			animator.SetBool(sitBoolValueName, true);
+			animator.SetBool(standBoolValueName, false);
+			animator.SetBool(layBoolValueName, false);
 		}
 	}
 
@@ -198,6 +201,9 @@ public class CharacterControl : MonoBehaviour {
 		}
 		
 		if(animator) {
+			animator.SetBool(layBoolValueName, true);
+			animator.SetBool(sitBoolValueName, false);
+			animator.SetBool(standBoolValueName, false);
 		}
 	}
 
@@ -211,6 +217,9 @@ public class CharacterControl : MonoBehaviour {
 		}
 		
 		if(animator) {
+			animator.SetBool(standBoolValueName, true);
+			animator.SetBool(sitBoolValueName, false);
+			animator.SetBool(layBoolValueName, false);
 			CheckBadMood();
 		}
 	}
@@ -221,7 +230,10 @@ public class CharacterControl : MonoBehaviour {
 			animator = GetComponentInChildren<Animator>();
 		}
 		
+		// A one-off trigger played from the stand pose (TapZone checks isStay); the pose bools
+		// are left as they are.
 		if(animator) {
+			animator.SetTrigger("salto");
 		}
 
 	}
@@ -449,7 +461,7 @@ public class CharacterControl : MonoBehaviour {
 	/// <param name="value">The moving value</param>
 	public void MoveSkin(int value) {
 		// Wraps around the ends of skinGOs.
-		PlayerData.instance.selectedSkinId++;
+		PlayerData.instance.selectedSkinId += value;
 		if(PlayerData.instance.selectedSkinId >= skinGOs.Length) {
 			PlayerData.instance.selectedSkinId = 0;
 		} else if(PlayerData.instance.selectedSkinId < 0) {

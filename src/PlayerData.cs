@@ -42,20 +42,21 @@ public class PlayerData : MonoBehaviour
             {
                 if (SceneManager.GetActiveScene().name == "main")
                 {
-                    StartCoroutine(CR_SleepDecrement());
+                    sleepCoroutine = StartCoroutine(CR_SleepDecrement());
                 }
             }
             else
             {
                 if (SceneManager.GetActiveScene().name == "main")
                 {
-                    StopCoroutine(CR_SleepDecrement());
+                    if (sleepCoroutine != null) StopCoroutine(sleepCoroutine);
                 }
             }
         }
     }
 
     public bool _isSleep;
+    Coroutine sleepCoroutine;
 
     public int selectedSkinId;
 

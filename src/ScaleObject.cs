@@ -2,7 +2,8 @@ using UnityEngine;
 using DG.Tweening;
 
 /// <summary>
-/// Serialized scale settings; the methods have no bodies, so calls to them change nothing.
+/// Pulses sclaebleTransform: a scale loop to endScale over duration with LoopType type, started
+/// at Start when isSacleOnStart.
 /// </summary>
 public class ScaleObject : MonoBehaviour
 {
@@ -20,31 +21,58 @@ public class ScaleObject : MonoBehaviour
 
     void Start()
     {
+        // Recorded only when unset, so a resting scale set earlier (ParamsPanel) is kept.
+        if (origScale == Vector3.zero)
+            origScale = sclaebleTransform.localScale;
+        if (isSacleOnStart)
+            DoScale();
     }
 
     /// <summary>
-    /// StopScale is empty, so this has no effect on the transform.
+    /// Ends a running loop so its tween does not outlive the object.
     /// </summary>
     void OnDestroy()
     {
         StopScale();
     }
 
+    /// <summary>
+    /// Starts the loop from the current scale; a running loop is left as it is.
+    /// </summary>
     [ContextMenu("DoScale")]
     public void DoScale()
     {
+        if (isScaling)
+            return;
+        tween = sclaebleTransform.DOScale(Vector3.one * endScale, duration).SetLoops(-1, type);
+        isScaling = true;
     }
 
+    /// <summary>
+    /// Ends a running loop and puts origScale back.
+    /// </summary>
     [ContextMenu("StopScale")]
     public void StopScale()
     {
+        if (!isScaling)
+            return;
+        tween.Kill();
+        isScaling = false;
+        SetDefaultScale();
     }
 
     public void SetDefaultScale()
     {
+        sclaebleTransform.localScale = origScale;
     }
 
+    /// <summary>
+    /// Restarts a running loop from the current scale, so a changed endScale takes effect.
+    /// </summary>
     public void ResetScale()
     {
+        tween.Kill();
+        isScaling = false;
+        DoScale();
     }
 }

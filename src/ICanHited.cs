@@ -1,0 +1,6 @@
+/// <summary>
+/// Something the player's attack can hit.
+/// </summary>
+public interface ICanHited {
+    void GetHit();
+}

@@ -30,7 +30,6 @@ namespace UnityEngine
     {
         public float alpha = 1f;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 
     /// <summary>Parameters are kept and read back; triggers and Play set the current state name.</summary>
@@ -58,9 +57,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { values[name] = value; }
         public bool GetBool(string name) { return Get<bool>(name); }
         public void SetFloat(string name, float value) { values[name] = value; }
-        public float GetFloat(string name) { return Get<float>(name); }
-        public void SetInteger(string name, int value) { values[name] = value; }
-        public int GetInteger(string name) { return Get<int>(name); }
 
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { currentState = stateName; }
 
@@ -137,12 +133,6 @@ namespace UnityEngine
             }
             set { sharedMaterial = value; instance = null; }
         }
-
-        public Material[] materials
-        {
-            get { return new[] { material }; }
-            set { material = value.Length > 0 ? value[0] : null; }
-        }
     }
 
     public class MeshRenderer : Renderer { }
@@ -152,12 +142,6 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         public Mesh sharedMesh;
-
-        public Mesh mesh
-        {
-            get { return sharedMesh; }
-            set { sharedMesh = value; }
-        }
     }
 
     public class TextMesh : Component

@@ -4,12 +4,10 @@ namespace UnityEngine
     public static class Time
     {
         static float scale = 1f;
-        internal static double timeD, unscaledD;
+        internal static double timeD;
 
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float time { get { return (float)timeD; } }
-        public static float unscaledTime { get { return (float)unscaledD; } }
         public static int frameCount { get; private set; }
 
         /// <summary>0 pauses scaled time (deltaTime, WaitForSeconds, Invoke, physics, agents).</summary>
@@ -24,14 +22,13 @@ namespace UnityEngine
             frameCount++;
             unscaledDeltaTime = frameTime;
             deltaTime = frameTime * scale;
-            unscaledD += frameTime;
             timeD += deltaTime;
         }
 
         internal static void Clear()
         {
             scale = 1f;
-            timeD = unscaledD = 0;
+            timeD = 0;
             deltaTime = unscaledDeltaTime = 0f;
             frameCount = 0;
         }

@@ -52,7 +52,7 @@ namespace DG.Tweening
         /// Shows each child reached so far at its local time; children start (read their start
         /// values) when the timeline first reaches them. Going back, the children are shown last-first.
         /// </summary>
-        internal override void Render(float t, int loop)
+        internal override void Render(float t)
         {
             bool back = t < lastTime;
             lastTime = t;

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum LoopType { Restart, Yoyo }
 
     public enum LogBehaviour { Default, Verbose, ErrorsOnly }
 
@@ -41,8 +41,8 @@ namespace DG.Tweening
 
         internal abstract void Startup();
 
-        /// <summary>Shows the tween at time t of loop number loop (t already turned for Yoyo).</summary>
-        internal abstract void Render(float t, int loop);
+        /// <summary>Shows the tween at time t of its loop (t already turned for Yoyo).</summary>
+        internal abstract void Render(float t);
 
         internal void Goto(float pos)
         {
@@ -66,15 +66,15 @@ namespace DG.Tweening
             }
             if (loopType == LoopType.Yoyo && loop % 2 == 1)
                 t = duration - t;
-            Render(t, loop);
+            Render(t);
         }
 
         internal void Update(float dt)
         {
             float full = Duration();
             float pos = position + dt;
-            // Endless Restart/Yoyo loops repeat every two loops, so the clock is kept small.
-            if (loops < 0 && loopType != LoopType.Incremental && duration > 0f && pos >= 2f * duration)
+            // Endless loops repeat every two loops, so the clock is kept small.
+            if (loops < 0 && duration > 0f && pos >= 2f * duration)
                 pos -= 2f * duration * (int)(pos / (2f * duration));
             Goto(pos < full ? pos : full);
             if (position >= full)
@@ -108,10 +108,10 @@ namespace DG.Tweening
 
         internal override void Startup() { startup(); }
 
-        internal override void Render(float t, int loop)
+        internal override void Render(float t)
         {
             float fraction = duration > 0f ? t / duration : 1f;
-            apply((loopType == LoopType.Incremental ? loop : 0) + fraction);
+            apply(fraction);
         }
     }
 

@@ -527,6 +527,7 @@ public static class Host
         var values = animator.parameters.OrderBy(p => p.Key, StringComparer.Ordinal)
             .Select(p => p.Key + "=" + (p.Value is float f ? Num(f) : p.Value.ToString()));
         return "trigger " + (animator.lastTrigger ?? "-") + ", state " + (animator.currentState ?? "-") +
+               (animator.startTime.HasValue ? " start " + Num(animator.startTime.Value, "0.00") : "") +
                (animator.parameters.Count > 0 ? ", " + string.Join(" ", values) : "");
     }
 

@@ -134,6 +134,8 @@ public static class MainScene
         var source = Source(name, parent);
         source.clip = Clip(clip);
         source.volume = 0;
+        // A looping source that plays on awake: src only sets its volume.
+        source.Play();
         return new VehicleEngineAudioSource { audioSource = source, maxVolume = 1f, maxDistance = maxDistance };
     }
 
@@ -264,6 +266,9 @@ public static class MainScene
             kitty.SetActive(false);
             allies.listOfAllies.Add(new AllyData { allyGO = kitty });
         }
+        // The kitties stay active in every room (src reads a kitty's activeInHierarchy as "joined"):
+        // what ParamsPanel shows only in the living room, with the ally dog, is the kitties' corner.
+        var kittyCorner = Go("KittyCorner", null, new Vector3(0, 0, 5));
         var allyDog = Go("AllyDog", null, new Vector3(5, 0, 5));
         allyDog.AddComponent<Animator>();
         allyDog.AddComponent<SetAllyAnimationScript>();
@@ -562,7 +567,7 @@ public static class MainScene
         main.dayNightController.nightObjects = new[] { moon };
         main.tutorialController = tutorial;
         main.courtshipController = courtship;
-        main.allyController = allies.gameObject;
+        main.allyController = kittyCorner;
         main.allyAnimal = allyDog;
         main.activateOnEnterObject = zzz;
 

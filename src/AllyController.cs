@@ -33,6 +33,9 @@ public class AllyController : MonoBehaviour
         count = 0;
         AllyParametersValueDectementer.instance.ResetCounter();
         PlayerData.instance.LoadAlly();
+        // A kitty owed for a level (5, 10, 15) reached away from the living room joins now.
+        if (count < PlayerData.instance.curLevel / 5)
+            AddAlly();
     }
 
     public void AddAlly()

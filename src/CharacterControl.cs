@@ -275,8 +275,9 @@ public class CharacterControl : MonoBehaviour {
 		curWayId = 0;
 		way = points[0].way;
 		transitionTarget = way[curWayId];
-		// Plain assignment replaces every other handler on the start point.
-		points[0].OnTrigger = OnStartPointEnter;
+		// Other handlers on the start point stay; OnStartPointEnter is held once.
+		points[0].OnTrigger -= OnStartPointEnter;
+		points[0].OnTrigger += OnStartPointEnter;
 		isStartPointReach = false;
 		isNeedStartRotation = true;
 		rotateTicks = 0;
@@ -350,6 +351,7 @@ public class CharacterControl : MonoBehaviour {
 			}
 			pointList[i] = points[0].way[0];
 		}
+		points[0].OnTrigger -= OnStartPointEnter;
 		points[0].OnTrigger += OnStartPointEnter;
 		way = pointList;
 

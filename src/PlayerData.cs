@@ -526,9 +526,15 @@ public class PlayerData : MonoBehaviour
             {
                 if (exp >= expLevelSteps[i])
                 {
+                    int oldLevel = curLevel;
                     curLevel = i + 1;
-                    AllyController.instance.AddAlly();
-                    OnLevelUp();
+                    if (oldLevel < curLevel)
+                    {
+                        // AllyController lives in "main"; elsewhere the kitty joins when it starts.
+                        if (AllyController.instance)
+                            AllyController.instance.AddAlly();
+                        OnLevelUp();
+                    }
                     break;
                 }
             }
@@ -551,7 +557,8 @@ public class PlayerData : MonoBehaviour
             {
                 if (oldLevel < curLevel)
                 {                    
-                    AllyController.instance.AddAlly();
+                    if (AllyController.instance)
+                        AllyController.instance.AddAlly();
                     OnLevelUp();
                 }
             }
@@ -591,7 +598,7 @@ public class PlayerData : MonoBehaviour
         {
             for (int i = expLevelSteps.Length - 1; i >= 0; i--)
             {
-                if (exp >= expLevelSteps[i])
+                if (i == 0 || exp >= expLevelSteps[i - 1])
                 {
                     int prevExp = 0;
                     if (i - 1 >= 0)
@@ -599,7 +606,7 @@ public class PlayerData : MonoBehaviour
                         prevExp = expLevelSteps[i - 1];
                     }     
 
-                    return (float)(exp - prevExp) / (float)(expLevelSteps[i + 1] - prevExp);
+                    return (float)(exp - prevExp) / (float)(expLevelSteps[i] - prevExp);
                 }
             }
         }
@@ -665,10 +672,10 @@ public class PlayerData : MonoBehaviour
             if (isFocus)
             {
                 DateTime oldDate = GetDateTime("dateTime", DateTime.Today);
-                DateTime difference = DateTime.Now.AddDays(-oldDate.Day).AddHours(-oldDate.Hour).AddMinutes(-oldDate.Minute).AddSeconds(-oldDate.Second);
+                TimeSpan difference = DateTime.Now - oldDate;
                 Debug.Log("difference " + difference.ToString());
     
-                int time = difference.Second + difference.Minute * 60 + difference.Hour * 60 * 60;
+                int time = (int)difference.TotalSeconds;
                 
                 // The elapsed time is not applied on the first start.
                 if (isFirstStart==false)

@@ -49,6 +49,7 @@ public class QuestController : MonoBehaviour {
             AudioManager.instance.PlayFinalSound(true);
         }
         Debug.Log("Finish Quest");
+        GameController.instance.menuController.ShowWinMenuWithDelay();
         StartCoroutine(CR_EndMission());
     }
 

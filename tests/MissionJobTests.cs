@@ -165,7 +165,7 @@ public class MissionJobTests : MissionKit
     {
         var start = Game(0, "screen");
         Assert.Contains("Bob (3.0, 0.0, -1.5) Move", start);
-        Assert.Contains("Fan1: trigger -, state HeadShake", start);
+        Assert.Matches(@"Fan1: trigger -, state HeadShake start 0\.\d\d", start);   // a random start time
 
         var second = Do("wait 1", "screen");
         Assert.Contains("Bob (3.0, 0.0, -0.5) Move", second);          // 1 unit a second on its way

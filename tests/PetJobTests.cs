@@ -54,7 +54,7 @@ public class PetJobTests : TestKit
     {
         var bad = NewPet("wait 105", "screen");
         Assert.Contains("HungerFill 0.54 orange", bad);
-        Assert.Contains("BadMoodSound bad_mood vol 0.9", bad);
+        Assert.Contains("BadMoodSound bad_mood playing vol 0.9", bad);
 
         var awful = Do("wait 47", "screen");
         Assert.Matches(@"HungerButton x[\d.]+ \(pulsing\)", awful);
@@ -69,7 +69,7 @@ public class PetJobTests : TestKit
 
         var entered = Do("wait 1", "screen");
         Assert.Matches(@"room: Food(.|\n)*shows: Kitchen\n(.|\n)*HungerButton \(locked\) x1.2", entered);
-        Assert.Contains("(not in this room)", entered);
+        Assert.Matches(@"kitties: Kitty\d [^|]* at ", entered);   // in view in every room
 
         var menu = Do("wait 8", "click HungerButton", "screen");
         Assert.Contains("HungerClose", menu);
@@ -112,7 +112,7 @@ public class PetJobTests : TestKit
     {
         var using_ = NewPet("click ToiletButton", "wait 12", "click LowerToilet", "click ToiletButton", "wait 6", "screen");
         Assert.Matches(@"exp: 6\nshows: ToiletRoom, Toilet, ToiletPixels\n", using_);
-        Assert.Contains("ToiletSound toilet vol 0.9", using_);
+        Assert.Contains("ToiletSound toilet playing vol 0.9", using_);
 
         var back = Do("wait 20", "screen");
         Assert.Contains("| at its place | standing", back);
@@ -171,9 +171,11 @@ public class PetJobTests : TestKit
     [Fact]
     public void M14_Kitties()
     {
-        var joined = NewPet("click AddExp", "click AddExp", "screen");
-        Assert.Matches(@"kitties: Kitty(\d) 300/300 Perfect(.|\n)*AllyButton0 kitty\1", joined);
+        // Level 5 reached in the kitchen: the kitty joins there and is saved.
+        var joined = NewPet("click HungerButton", "wait 12", "click AddExp", "click AddExp", "screen");
+        Assert.Matches(@"room: Food(.|\n)*kitties: Kitty(\d) 300/300 Perfect(.|\n)*AllyButton0 kitty\2", joined);
         var kitty = Regex.Match(joined, @"kitties: Kitty(\d)").Groups[1].Value;
+        Assert.Equal(1, PlayerPrefs.GetInt("ally" + kitty + "isActive"));
 
         Do("click AllyButton0");
         Assert.Equal(kitty, PlayerData.instance.indexOfAlly.ToString());
@@ -221,7 +223,8 @@ public class PetJobTests : TestKit
         Host.Start("main", () => PlayerData.instance.tutorialShow = false);
         Assert.Matches(@"Hunger 100/200(.|\n)*Tutorial0Text", Do("screen"));
 
-        var sleepStep = Do("click TutorialNext0", "wait 1", "click TutorialNext1", "wait 1", "screen");
+        // The toilet step leads on by itself once the pet is back at its place.
+        var sleepStep = Do("click TutorialNext0", "wait 1", "tap Toilet", "wait 20", "screen");
         Assert.Matches(@"\| night \|(.|\n)*Sleep 100/200(.|\n)*Tutorial2Text", sleepStep);
 
         var game = Do("tap Bed", "wait 10", "screen");
@@ -237,7 +240,7 @@ public class PetJobTests : TestKit
         Assert.Equal(2, Regex.Matches(Do("click LowerHunger"), "sound: tap").Count);
 
         var bad = Do("click LowerHunger", "click LowerHunger", "screen");
-        Assert.Contains("BadMoodSound bad_mood vol 0.9", bad);
+        Assert.Contains("BadMoodSound bad_mood playing vol 0.9", bad);
 
         Assert.Contains("Music ingame playing vol 0.3", Do("click HappinessButton", "click MissionButton", "wait 2", "screen"));
     }

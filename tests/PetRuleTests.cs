@@ -47,6 +47,25 @@ public class PetRuleTests : TestKit
     }
 
     [Fact]
+    public void Levels_BarRunsFromTheReachedThreshold_EffectsOnlyOnALevelChange()
+    {
+        NewPet("click AddGold", "click HungerButton", "wait 12");
+        // Exp 1 to 10, 26, 76, 121 (levels 0 to 3 of the table 20, 60, 120, 200).
+        foreach (var (gain, bar) in new[] { (9, 0.5), (16, 0.15), (50, 0.27), (45, 0.01) })
+        {
+            Data.AddExp(gain);
+            Assert.Equal(bar, Data.GetCurrentLevelPercant(), 2);
+        }
+
+        // Buying within level 3 leaves the buy menu open and the levels popup shut.
+        Do("click LevelsClose", "click HungerButton", "click BuyFoodButton", "click BuyCake");
+        var bought = Do("screen");
+        Assert.Contains("level: 3 exp: 126", bought);
+        Assert.Contains("BuyFoodClose", bought);
+        Assert.DoesNotContain("LevelsClose", bought);
+    }
+
+    [Fact]
     public void LoadData_UsesDefaultsUnlessTheSaveHoldsMoneyAndTheTutorialFlag()
     {
         Save(("money", 77), ("isFirstStart", 1), ("parameters1curValue", 120), ("food2curCount", 3));
@@ -86,6 +105,12 @@ public class PetRuleTests : TestKit
         Assert.Equal(-50, after[0] - before[0]);
         Assert.InRange(after[1] - before[1], -101, -100);
         Assert.Equal((20, 0), (after[3] - before[3], after[4] - before[4]));
+
+        // More than a day away counts whole: the falling needs empty, sleep fills.
+        Do("focus off");
+        PlayerData.SetDateTime("dateTime", PlayerData.GetDateTime("dateTime", DateTime.MinValue).AddDays(-1).AddSeconds(-10));
+        Do("focus on");
+        Assert.Equal(new[] { 0, 0, 0, 200, before[4] }, Data.parameters.Select(p => p.curValue).ToArray());
     }
 
     [Fact]
@@ -94,9 +119,9 @@ public class PetRuleTests : TestKit
         Play("main");
         var toilet = AudioManager.instance.vehicleAuidoSources[1];
         toilet.distances.AddRange(new[] { 8f, 2.5f, 30f });
-        Assert.Contains("ToiletSound toilet vol 0.75", Do("wait 0.1", "screen"));
+        Assert.Contains("ToiletSound toilet playing vol 0.75", Do("wait 0.1", "screen"));
         toilet.distances.RemoveRange(0, 2);
-        Assert.Contains("ToiletSound toilet vol 0 ", Do("wait 0.1", "screen"));
+        Assert.Contains("ToiletSound toilet playing vol 0 ", Do("wait 0.1", "screen"));
 
         AudioManager.instance.PlayShotSound(20);
         AudioManager.instance.PlayDistancedSound("jump", 20.5f);

@@ -43,6 +43,9 @@ namespace UnityEngine
         /// <summary>Stand-in read-back: the state name last set by SetTrigger or Play.</summary>
         public string currentState { get; private set; }
 
+        /// <summary>Stand-in read-back: the normalized start time of the state last set by Play.</summary>
+        public float? startTime { get; private set; }
+
         /// <summary>Stand-in read-back: bool, float and int parameters by name.</summary>
         public IReadOnlyDictionary<string, object> parameters { get { return values; } }
 
@@ -52,13 +55,17 @@ namespace UnityEngine
             return values.TryGetValue(name, out v) && v is T ? (T)v : default(T);
         }
 
-        public void SetTrigger(string name) { lastTrigger = name; currentState = name; }
+        public void SetTrigger(string name) { lastTrigger = name; currentState = name; startTime = null; }
         public void ResetTrigger(string name) { if (lastTrigger == name) lastTrigger = null; }
         public void SetBool(string name, bool value) { values[name] = value; }
         public bool GetBool(string name) { return Get<bool>(name); }
         public void SetFloat(string name, float value) { values[name] = value; }
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { currentState = stateName; }
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
+        {
+            currentState = stateName;
+            startTime = normalizedTime;
+        }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {

@@ -12,6 +12,8 @@ public abstract class MissionKit : TestKit
     protected static readonly string[] Jumps = { "key Jump", "wait 1.3", "key Jump", "wait 1.3", "key Jump", "wait 1.3" };
     // Breaks the Crate, then the Bench (quest 1's destroy step).
     protected static readonly string[] BreakBoth = { "key Horizontal 1 1.25", "key Vertical -1 0.75", "key Fire1", "key Horizontal -1 2.5", "key Fire1", "wait 0.1" };
+    // Quest 0 with the Fountain drawn as its place (seed 1): hits, jumps, then the marker is reached.
+    protected static readonly string[] QuestZeroToFountain = Join(HitBoth, Jumps, "key Horizontal 1 0.25", "key Vertical 1 1.6");
 
     /// <summary>Starts "game" alone with the quest forced (the debug id), then the commands.</summary>
     protected static string Game(int quest, params string[] commands)

@@ -36,7 +36,7 @@ public class MissionRuleTests : MissionKit
     {
         // "game" alone on a new save: no AllyController, and the mission's exp makes level 1.
         UnityEngine.Random.InitState(1);
-        var alone = Game(0, Join(HitBoth, Jumps, "key Horizontal 1 0.25", "key Vertical 1 1.6", "wait 1.6", "screen"));
+        var alone = Game(0, Join(QuestZeroToFountain, "wait 1.6", "screen"));
         Assert.Contains("sound: win", alone);
         Assert.Contains("buttons: Home", alone);
         Assert.Equal(1, PlayerData.instance.GetCurLevel());
@@ -44,7 +44,7 @@ public class MissionRuleTests : MissionKit
 
         Mission(0, 1, "click AddExp");
         PlayerData.instance.AddExp(361 - PlayerData.instance.GetExp());   // the mission's 40 reach level 5 here
-        Do(Join(HitBoth, Jumps, "key Horizontal 1 0.25", "key Vertical 1 1.6", "wait 1.6"));
+        Do(Join(QuestZeroToFountain, "wait 1.6"));
         var back = Do("wait 1", "screen");
         Assert.Contains("level: 5 exp: 401", back);
         Assert.Matches(@"kitties: Kitty(\d) 300/300 (.|\n)*AllyButton0 kitty\1", back);

@@ -231,8 +231,10 @@ public class CourtshipController : MonoBehaviour
     {
         // StartCourtship is called again so that SwitchState toggles isInCourtship back to false,
         // which restores the camera and the objects. It also clears isCanCourtship and inProcess,
-        // so OnEndCourtship must run after it to set them back.
+        // so OnEndCourtship must run after it to set them back, and it restarts stage 0, whose
+        // object is switched off again here (its OnDisable drops the drag handlers).
         StartCourtship();
+        stages[curStage].info.intractableObject.SetActive(false);
         CheckCourtshipToday();
         
         OnEndCourtship?.Invoke();

@@ -136,6 +136,7 @@ public class EventZone : MonoBehaviour {
 	/// Leave event zone (send to start point)
 	/// </summary>
 	public void GetOut() {
+		StopAllCoroutines();		// The zone process ends once the dog is sent out
 		switch(pointType) {			// Send to start point
 			case EventPoinType.Toilet:
 				MainController.instance.characterControl.MoveFromToiletPoint();

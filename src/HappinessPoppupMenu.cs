@@ -13,7 +13,9 @@ public class HappinessPoppupMenu : PoppupMenu {
 
     public void OnPresentButtonClick()
     {
-		// The handler removes itself once the video completes, so one reward is paid per view.
+		// The handler removes itself once the video completes, so one reward is paid per view; one
+		// left by a video that did not complete is dropped first.
+		GMHZ_Show.IncentivizedComplited -= AddVideoReward;
 		GMHZ_Show.IncentivizedComplited += AddVideoReward;
 		GMHZ_Show.Instance.ShowIncentivized();
     }

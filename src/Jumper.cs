@@ -36,8 +36,8 @@ public class Jumper : MonoBehaviour
             // reaches zero at the midpoint.
             rb.MovePosition(transform.position + transform.up * (timer - maxTimer / 2f) * stepDist * Time.deltaTime);
             if (useRandomRotation) {
-                // Sets an absolute small rotation each frame instead of adding to the current one.
-                rb.MoveRotation(Quaternion.Euler(360f / maxTimer * Time.deltaTime, 0f, 0f));
+                // Adds to the current rotation: one full turn a cycle.
+                rb.MoveRotation(transform.rotation * Quaternion.Euler(360f / maxTimer * Time.deltaTime, 0f, 0f));
             }
         }
         // Each cycle starts a new coroutine when it ends, so the jumping never stops.

@@ -15,6 +15,7 @@ public class MoveOnSceneController : MonoBehaviour
         // Everything is hidden first, so objects shared between rooms end up active only if the
         // target room lists them.
         HideAllSceneObject();
+        curSceneType = sceneInfos[id].type;
         
         for (int i = 0; i < sceneInfos[id].activateAtStartGOs.Length; i++)
         {

@@ -132,9 +132,8 @@ public class NPCController : MonoBehaviour, ICanHited
     }
     private void GetClosesdWaypoint()
     {
-        // Squared distances are compared. Waypoints farther than about 316 units are never picked,
-        // and curWaypointId keeps its old value.
-        float minRange = 99999;
+        // Squared distances are compared.
+        float minRange = float.MaxValue;
         for (int i = 0; i < waypoints.Length; i++)
         {
             if ((transform.position - waypoints[i].position).sqrMagnitude < minRange)
@@ -147,7 +146,7 @@ public class NPCController : MonoBehaviour, ICanHited
 
     private void SetNextWaypoint(Transform nextWaypointTransform)
     {
-        if (npcType == NPCType.Human || npcType == NPCType.Animal)
+        if (npcType == NPCType.Human || npcType == NPCType.Animal || npcType == NPCType.GrandParent || npcType == NPCType.DestroyObject)
         {
             if (agent && agent.isActiveAndEnabled && agent.isOnNavMesh)
             {

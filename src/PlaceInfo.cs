@@ -11,11 +11,10 @@ public class PlaceInfo {
     }
 
     /// <summary>
-    /// Uses squared distances to avoid square roots, so 999999 covers distances up to about 1000
-    /// units.
+    /// Uses squared distances to avoid square roots.
     /// </summary>
     public Transform GetClosesdPositionTransform(Vector3 position) {
-        float minDist = 999999f;
+        float minDist = float.MaxValue;
         int id = -1;
         for (int i = 0; i < positionTransforms.Length; i++) {
             float dist = (positionTransforms[i].position - position).sqrMagnitude;

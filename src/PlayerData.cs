@@ -551,21 +551,18 @@ public class PlayerData : MonoBehaviour
             curLevel = expLevelSteps.Length;
             curLevel += curExp / expLevelStep;
 
-            // Level-up effects fire only while below maxLevel; beyond that the level is pinned at
-            // maxLevel.
-            if (curLevel < maxLevel)
-            {
-                if (oldLevel < curLevel)
-                {                    
-                    if (AllyController.instance)
-                        AllyController.instance.AddAlly();
-                    OnLevelUp();
-                }
-            }
-            else
+            // The level is pinned at maxLevel; the level-up effects fire whenever it rises, also on
+            // reaching maxLevel.
+            if (curLevel > maxLevel)
             {
                 curLevel = maxLevel;
-            }      
+            }
+            if (oldLevel < curLevel)
+            {                    
+                if (AllyController.instance)
+                    AllyController.instance.AddAlly();
+                OnLevelUp();
+            }
         }
 
         SaveData();

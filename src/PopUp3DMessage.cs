@@ -36,7 +36,8 @@ public class PopUp3DMessage : MonoBehaviour
         // Zero or negative show time hides it immediately.
         while (timer > 0f)
         {
-            transform.LookAt(Camera.main.transform.position);
+            // A text mesh reads from behind its forward axis, so forward points away from the camera.
+            transform.rotation = Quaternion.LookRotation(transform.position - Camera.main.transform.position);
             timer -= Time.deltaTime;
             yield return null;
         }

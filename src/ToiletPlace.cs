@@ -42,6 +42,8 @@ public class ToiletPlace : MonoBehaviour
     {
         isInZone = true;
         pixels.SetActive(true);
+        // A loop from an earlier entry may still be waiting on its tick.
+        StopAllCoroutines();
         StartCoroutine(GetToilet());
         PlayerData.instance.AddParameterValue(ParamType.Hunger, -PlayerData.instance.onToiletHungerDecrement);
         PlayerData.instance.AddParameterValue(ParamType.Happiness, -PlayerData.instance.onToiletHappinesDecrement);

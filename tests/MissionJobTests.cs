@@ -200,7 +200,8 @@ public class MissionJobTests : MissionKit
         Engine.Frame();
         Assert.True(go.activeSelf);
         Assert.Equal("+5", text.text);
-        Assert.True(Vector3.Distance(go.transform.forward, (camera.transform.position - go.transform.position).normalized) < 0.01f);
+        // Its readable side faces the camera: a text mesh's forward points away from the viewer.
+        Assert.True(Vector3.Distance(go.transform.forward, (go.transform.position - camera.transform.position).normalized) < 0.01f);
 
         Engine.Run(0.5f);
         Assert.False(go.activeSelf);

@@ -63,12 +63,20 @@ public class MissionRuleTests : MissionKit
         Assert.Same(places[2], info.GetClosesdPositionTransform(new Vector3(20, 0, 0)));   // last but one
         Assert.Same(places[3], info.GetClosesdPositionTransform(new Vector3(0, 0, -30)));  // the last one
         Assert.Same(places[1], info.GetClosesdPositionTransform(new Vector3(0, 0, 8)));    // standing on it
+        Assert.Same(places[1], info.GetClosesdPositionTransform(new Vector3(0, 0, 2000))); // all far away
 
         // A hit person runs to the city's nearest ambulance: from Bob (3, 0, -1) the one at (8, 0, 2).
         GameController.instance.cityPlaces[0] = info;
         Do("key Horizontal 1 0.25", "key Fire1", "wait 1.5");
         var bob = Npc("Bob").transform.position;
         Assert.True(bob.x > 4.5f && bob.z > -0.5f, "Bob at " + bob);
+
+        // A hit grandparent runs there too: from Alice (-3, 0, 0) the one at (0, 0, 8).
+        var alice = Npc("Alice");
+        alice.npcType = NPCType.GrandParent;
+        alice.GetHit();
+        Do("wait 1.5");
+        Assert.True(alice.transform.position.z > 2f, "Alice at " + alice.transform.position);
     }
 
     [Fact]

@@ -130,6 +130,10 @@ public class PetJobTests : TestKit
         Assert.True(Need(ParamType.Sleep) > before + 20);
 
         Assert.Contains("room: Sleep | day", Do("tap Bed", "wait 2", "screen"));
+        // Awake, hunger falls at its own pace only: the sleep's extra loss has stopped.
+        var hunger = Need(ParamType.Hunger);
+        Do("wait 30");
+        Assert.InRange(Need(ParamType.Hunger), hunger - 31, hunger - 29);
     }
 
     [Fact]
@@ -143,6 +147,7 @@ public class PetJobTests : TestKit
         Assert.Contains("exp: 11", done);
         Assert.Matches(@"Cleanness 19\d/200", done);
         Assert.Contains("WashButton wash_start", done);
+        Assert.False(MainController.instance.courtshipController.stages[0].info.intractableObject.activeSelf);
     }
 
     [Fact]
@@ -224,8 +229,8 @@ public class PetJobTests : TestKit
         Assert.Matches(@"Hunger 100/200(.|\n)*Tutorial0Text", Do("screen"));
 
         // The toilet step leads on by itself once the pet is back at its place.
-        var sleepStep = Do("click TutorialNext0", "wait 1", "tap Toilet", "wait 20", "screen");
-        Assert.Matches(@"\| night \|(.|\n)*Sleep 100/200(.|\n)*Tutorial2Text", sleepStep);
+        var sleepStep = Do("click TutorialNext0", "wait 1", "click ToiletButton", "wait 20", "screen");
+        Assert.Matches(@"room: Sleep \| night \| money: 30 \| level: 0 exp: 6(.|\n)*Sleep 100/200(.|\n)*Tutorial2Text", sleepStep);
 
         var game = Do("tap Bed", "wait 10", "screen");
         Assert.DoesNotContain("Tutorial", game);

@@ -42,8 +42,10 @@ public class PetRuleTests : TestKit
         Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, levels.ToArray());
         Assert.Equal(0.5f, Data.GetCurrentLevelPercant());
 
+        Do("click LevelsClose");
         Data.AddExp(100000);
         Assert.Equal(20, Data.GetCurLevel());
+        Assert.Contains("LevelsClose", Do("screen"));   // the last level shows the levels menu too
     }
 
     [Fact]

@@ -87,6 +87,11 @@ namespace UnityEngine
                     co.stopped = true;
         }
 
+        public void StopAllCoroutines()
+        {
+            Scheduler.StopAll(this);
+        }
+
         /// <summary>Calls the method by name after the delay, on scaled time.</summary>
         public void Invoke(string methodName, float time)
         {
